@@ -8,7 +8,7 @@ namespace SoundPPCLibray
     public class SoundPlayer : IDisposable
     {
         public bool Mute;
-        System.Media.SoundPlayer player = new System.Media.SoundPlayer();
+        System.Media.SoundPlayer player;
 
         public void Play(MySound sound)
         {
@@ -20,14 +20,15 @@ namespace SoundPPCLibray
         {
             if (Mute || sound == null)
                 return;
-            player.Stream = new MemoryStream(sound.data);
+            // A player for each sound: Mono's plays of one player share its device, and overlap.
+            player = new System.Media.SoundPlayer(new MemoryStream(sound.data));
             player.Play();
         }
 
         public void Dispose()
         {
-            player.Stop();
-            player.Dispose();
+            if (player != null)
+                player.Stop();
         }
     }
 }
