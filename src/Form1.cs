@@ -365,10 +365,6 @@ namespace PocketTetris {
 			Graphics.FromImage(bmp).Clear(Color.Black);
 			next_img.Image = bmp;
 
-			// An empty release redraws the whole board and the next-piece preview without scoring
-			// or counting a clear.
-			OnLinesRelease(new int[0]);
-			paint_area.Refresh();
 			score = 0;
 
 			l_score.Text = score + "";
@@ -377,6 +373,10 @@ namespace PocketTetris {
 			count_swepts = -1;
 			countLines = 0;
 			l_Lines.Text = countLines.ToString();
+			// An empty release redraws the whole board and the next-piece preview without scoring
+			// or counting a clear, and sets level, speed and bar from the counts just reset.
+			OnLinesRelease(new int[0]);
+			paint_area.Refresh();
 			timer1.Enabled = true;
 		}
 
@@ -435,6 +435,7 @@ namespace PocketTetris {
 			gr.Clear(Color.Black);
 			DrawImages(gr, tb.NextPiecePoints, bmpSource.Images[(int)pieceIndex[tb.NextPiece]]);
 			next_img.Refresh();
+			gr.Dispose();
 
 			score += score_for[lines.Length];
 
@@ -470,6 +471,7 @@ namespace PocketTetris {
 			Rectangle rect = new Rectangle(0,0, (int)(stars.Width*stars_width), stars.Height);
 			gr.DrawImage(stars, rect, rect, GraphicsUnit.Pixel);
 			pictureBox2.Refresh();
+			gr.Dispose();
 		}
 
 		private void Lose() {
@@ -483,6 +485,7 @@ namespace PocketTetris {
 		}
 
 		private void timer1_Tick(object sender, System.EventArgs e) {
+			_activated.Dispose();
 			_activated = Graphics.FromImage(barea);
 			Point[] p = tb.PiecePoints;
 			// Erase the piece, advance, then redraw it. Reversing this order leaves a trail of the
@@ -527,6 +530,7 @@ namespace PocketTetris {
 						paused = false;
 						timer1.Enabled = true;
 					}
+					_activated.Dispose();
 					_activated = Graphics.FromImage(barea);
 					Point[] p = tb.PiecePoints;
 					DrawImages(_activated, p, null);
@@ -577,6 +581,7 @@ namespace PocketTetris {
 			menuItem11.Checked = false;
 			menuItem10.Checked = true;
 			bmpSource = imageList1;
+			_activated.Dispose();
 			_activated = Graphics.FromImage(barea);
 			// The redraw paints only frozen cells, so the falling piece is drawn again on top in
 			// the new style.
@@ -589,6 +594,7 @@ namespace PocketTetris {
 			menuItem10.Checked = false;
 			menuItem11.Checked = true;
 			bmpSource = imageList2;
+			_activated.Dispose();
 			_activated = Graphics.FromImage(barea);
 			OnLinesRelease(new int[0]);
 			DrawImages(_activated, tb.PiecePoints, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
@@ -596,12 +602,13 @@ namespace PocketTetris {
 		}
 
 		private void menuItem13_Click(object sender, System.EventArgs e) {
+			bool running = timer1.Enabled;
 			timer1.Enabled = false;
          About ab = new About();
 			ab.ShowDialog();
 			ab = null;
 			GC.Collect();
-			timer1.Enabled = true;
+			timer1.Enabled = running;
 		}
 
 		private void menuItem7_Click(object sender, System.EventArgs e) {
@@ -615,12 +622,13 @@ namespace PocketTetris {
 		}
 
 		private void menuItem14_Click(object sender, System.EventArgs e) {
+			bool running = timer1.Enabled;
 			timer1.Enabled = false;
 			TetrisHelp th = new TetrisHelp();
 			th.ShowDialog();
 			th = null;
 			GC.Collect();
-			timer1.Enabled = true;
+			timer1.Enabled = running;
 		}
 
 		// MINHAS FUNCOES
@@ -678,6 +686,7 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
+				_activated.Dispose();
 				_activated = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
 				DrawImages(_activated, p, null);
@@ -714,6 +723,7 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
+				_activated.Dispose();
 				_activated = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
 				DrawImages(_activated, p, null);
@@ -733,6 +743,7 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
+				_activated.Dispose();
 				_activated = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
 				DrawImages(_activated, p, null);
@@ -751,6 +762,7 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
+				_activated.Dispose();
 				_activated = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
 				DrawImages(_activated, p, null);
@@ -769,6 +781,7 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
+				_activated.Dispose();
 				_activated = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
 				DrawImages(_activated, p, null);
@@ -790,6 +803,7 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
+				_activated.Dispose();
 				_activated = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
 				DrawImages(_activated, p, null);

@@ -131,6 +131,30 @@ public class Form1Tests : IDisposable
         Assert.Equal("530", Get<Label>(f, "l_score").Text);
         Assert.Equal("2", Get<Label>(f, "l_level").Text);
         Assert.Equal(750, Get<Timer>(f, "timer1").Interval);
+        Call("NewGame");
+        Assert.Equal("1", Get<Label>(f, "l_level").Text);
+        Assert.Equal(800, Get<Timer>(f, "timer1").Interval);
+        Assert.Equal(Color.Black.ToArgb(), bar.GetPixel(0, 8).ToArgb());
+    }
+
+    [Fact]
+    public void AboutAndHowToPlayResumeOnlyARunningGame()
+    {
+        NewGame();
+        var timer = Get<Timer>(f, "timer1");
+        EventHandler close = (s, e) => Application.OpenForms.Cast<Form>()
+            .Where(d => d is About || d is TetrisHelp).ToList().ForEach(d => d.Close());
+        Application.Idle += close;
+        foreach (string item in new[] { "menuItem13_Click", "menuItem14_Click" })
+        {
+            Call(item, f, null);
+            Assert.True(timer.Enabled);
+            Call("Form1_KeyDown", f, Key(Keys.Return));
+            Call(item, f, null);
+            Assert.False(timer.Enabled);
+            Call("Form1_KeyDown", f, Key(Keys.Left));
+        }
+        Application.Idle -= close;
     }
 
     [Fact]
