@@ -525,7 +525,7 @@ namespace PocketTetris {
 			}
 
 			if (tb.HasLose == false) {
-				if ((e.KeyValue >= 37 /* left */) && (e.KeyValue <= 40 /* down */)) {
+				if ((e.KeyCode >= Keys.Left) && (e.KeyCode <= Keys.Down)) {
 					if (paused == true) {
 						paused = false;
 						timer1.Enabled = true;
@@ -539,20 +539,20 @@ namespace PocketTetris {
 
 					// Rotation plays its own sound. Only left and right set changed, which
 					// triggers the move sound.
-					if (e.KeyValue == 38 /* up */) {
+					if (e.KeyCode == Keys.Up) {
 						if (tb.Rotate())
 							SoundPPCLibray.SoundStorage.SoundPlayer.Play(SoundS["turning"]);
 					}
 
-					if (e.KeyValue == 37 /* left */) {
+					if (e.KeyCode == Keys.Left) {
 						changed = tb.Left();
 					}
 
-					if (e.KeyValue == 39 /* right */) {
+					if (e.KeyCode == Keys.Right) {
 						changed = tb.Right();
 					}
 
-					if (e.KeyValue == 40 /* down */) {
+					if (e.KeyCode == Keys.Down) {
 						tb.GoDown();
 					}
 
