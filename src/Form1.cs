@@ -205,7 +205,7 @@ namespace PocketTetris {
 			this.next_img.Size = new System.Drawing.Size(48, 56);
 			// PDA: level label
 			this.label1.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
-			this.label1.ForeColor = System.Drawing.Color.FromArgb(((System.Int32) (((System.Byte) (0)))), ((System.Int32) (((System.Byte) (192)))), ((System.Int32) (((System.Byte) (192)))));
+			this.label1.ForeColor = System.Drawing.Color.FromArgb(0, 192, 192);
 			this.label1.Location = new System.Drawing.Point(8, 80);
 			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(48, 24);
@@ -213,7 +213,7 @@ namespace PocketTetris {
 			this.label1.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// PDA: level number
 			this.l_level.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold);
-			this.l_level.ForeColor = System.Drawing.Color.FromArgb(((System.Int32) (((System.Byte) (0)))), ((System.Int32) (((System.Byte) (192)))), ((System.Int32) (((System.Byte) (192)))));
+			this.l_level.ForeColor = System.Drawing.Color.FromArgb(0, 192, 192);
 			this.l_level.Location = new System.Drawing.Point(8, 104);
 			this.l_level.Name = "l_level";
 			this.l_level.Size = new System.Drawing.Size(48, 24);
@@ -221,7 +221,7 @@ namespace PocketTetris {
 			this.l_level.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// PDA: Lines label
 			this.label3.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
-			this.label3.ForeColor = System.Drawing.Color.FromArgb(((System.Int32) (((System.Byte) (0)))), ((System.Int32) (((System.Byte) (192)))), ((System.Int32) (((System.Byte) (192)))));
+			this.label3.ForeColor = System.Drawing.Color.FromArgb(0, 192, 192);
 			this.label3.Location = new System.Drawing.Point(8, 128);
 			this.label3.Name = "label3";
 			this.label3.Size = new System.Drawing.Size(48, 24);
@@ -229,7 +229,7 @@ namespace PocketTetris {
 			this.label3.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// PDA: Lines number
 			this.l_Lines.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold);
-			this.l_Lines.ForeColor = System.Drawing.Color.FromArgb(((System.Int32) (((System.Byte) (0)))), ((System.Int32) (((System.Byte) (192)))), ((System.Int32) (((System.Byte) (192)))));
+			this.l_Lines.ForeColor = System.Drawing.Color.FromArgb(0, 192, 192);
 			this.l_Lines.Location = new System.Drawing.Point(8, 152);
 			this.l_Lines.Name = "l_Lines";
 			this.l_Lines.Size = new System.Drawing.Size(48, 24);
@@ -237,7 +237,7 @@ namespace PocketTetris {
 			this.l_Lines.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// PDA: Score label
 			this.label5.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
-			this.label5.ForeColor = System.Drawing.Color.FromArgb(((System.Int32) (((System.Byte) (0)))), ((System.Int32) (((System.Byte) (192)))), ((System.Int32) (((System.Byte) (192)))));
+			this.label5.ForeColor = System.Drawing.Color.FromArgb(0, 192, 192);
 			this.label5.Location = new System.Drawing.Point(8, 176);
 			this.label5.Name = "label5";
 			this.label5.Size = new System.Drawing.Size(48, 24);
@@ -245,7 +245,7 @@ namespace PocketTetris {
 			this.label5.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// PDA: Score number
 			this.l_score.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold);
-			this.l_score.ForeColor = System.Drawing.Color.FromArgb(((System.Int32) (((System.Byte) (0)))), ((System.Int32) (((System.Byte) (192)))), ((System.Int32) (((System.Byte) (192)))));
+			this.l_score.ForeColor = System.Drawing.Color.FromArgb(0, 192, 192);
 			this.l_score.Location = new System.Drawing.Point(8, 200);
 			this.l_score.Name = "l_score";
 			this.l_score.Size = new System.Drawing.Size(48, 24);
