@@ -58,16 +58,15 @@ namespace PocketTetris {
 			this.Menu = this.mainMenu1;
 			this.MinimizeBox = false;
 			this.Text = "How to play";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.TetrisHelp_Load);
 
 		}
 
 
-		private void Form1_Load(object sender, System.EventArgs e) {
+		private void TetrisHelp_Load(object sender, System.EventArgs e) {
 			// The help text is set on Load rather than in InitializeComponent, which leaves Text
 			// empty.
-			string txt = "This tetris game have 3 way to move your falling piece\r\n1) " + "Move the piece using your PDA movement keys.\r\n2) By Tapping the movement buttons that appears at the bottom of the game's screen." + "\r\n3) By dragging the piece while its falling into the pit.\r\n\r\nHope you enjoy this game! ";
-			this.htetris.Text = txt;
+			this.htetris.Text = "This tetris game have 3 way to move your falling piece\r\n1) " + "Move the piece using your PDA movement keys.\r\n2) By Tapping the movement buttons that appears at the bottom of the game's screen." + "\r\n3) By dragging the piece while its falling into the pit.\r\n\r\nHope you enjoy this game! ";
 		}
 	}
 }
