@@ -54,7 +54,7 @@ namespace PocketTetris {
 		private SolidBrush bBlack = new SolidBrush(Color.Black);
 		private int counter;
 		private int freezeIndex;
-		private Graphics _activated;
+		private Graphics areaGraphics;
 		int countLines;
 		private int count_swepts;
 		private int score;
@@ -359,8 +359,8 @@ namespace PocketTetris {
 			tb = new TetriBoard(rows, columns, ps);
 			tb.OnFreeze += new CellAnimation(OnFreeze);
 			tb.OnLinesRelease += new LinesRelease(OnLinesRelease);
-			_activated = Graphics.FromImage(barea);
-			_activated.Clear(Color.Black);
+			areaGraphics = Graphics.FromImage(barea);
+			areaGraphics.Clear(Color.Black);
 			Bitmap bmp = new Bitmap(next_img.Width, next_img.Height);
 			Graphics.FromImage(bmp).Clear(Color.Black);
 			next_img.Image = bmp;
@@ -405,7 +405,7 @@ namespace PocketTetris {
 		}
 
 		private void OnFreeze(int r, int c) {
-			DrawImageOn(_activated, r, c, bmpSource.Images[freezeIndex]);
+			DrawImageOn(areaGraphics, r, c, bmpSource.Images[freezeIndex]);
 			// play the blockInPlacement soung from time to time
 			counter++;
 			// Plays the landing sound once every fourth frozen cell.
@@ -424,9 +424,9 @@ namespace PocketTetris {
 			for (r = 0; r < tb.Rows; r++) {
 				for (c = 0; c < tb.Columns; c++) {
 					if (tb[r,c]) {
-						DrawImageOn(_activated, r, c, bmpSource.Images[freezeIndex]);
+						DrawImageOn(areaGraphics, r, c, bmpSource.Images[freezeIndex]);
 					} else {
-						DrawImageOn(_activated, r, c, null);
+						DrawImageOn(areaGraphics, r, c, null);
 					}
 				}
 			}
@@ -485,15 +485,15 @@ namespace PocketTetris {
 		}
 
 		private void timer1_Tick(object sender, System.EventArgs e) {
-			_activated.Dispose();
-			_activated = Graphics.FromImage(barea);
+			areaGraphics.Dispose();
+			areaGraphics = Graphics.FromImage(barea);
 			Point[] p = tb.PiecePoints;
 			// Erase the piece, advance, then redraw it. Reversing this order leaves a trail of the
 			// old position. Cells that freeze during Advance are drawn by OnFreeze.
-			DrawImages(_activated, p, null);
+			DrawImages(areaGraphics, p, null);
 			tb.Advance();
 			p = tb.PiecePoints;
-			DrawImages(_activated, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+			DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 			paint_area.Image = barea;
 			paint_area.Refresh();
 			// The timer stops before the Game Over dialog so that no tick runs while the dialog is
@@ -530,10 +530,10 @@ namespace PocketTetris {
 						paused = false;
 						timer1.Enabled = true;
 					}
-					_activated.Dispose();
-					_activated = Graphics.FromImage(barea);
+					areaGraphics.Dispose();
+					areaGraphics = Graphics.FromImage(barea);
 					Point[] p = tb.PiecePoints;
-					DrawImages(_activated, p, null);
+					DrawImages(areaGraphics, p, null);
 
 					bool changed = false;
 
@@ -562,7 +562,7 @@ namespace PocketTetris {
 					}
 
 					p = tb.PiecePoints;
-					DrawImages(_activated, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+					DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 					paint_area.Image = barea;
 					paint_area.Refresh();
 
@@ -581,12 +581,12 @@ namespace PocketTetris {
 			menuItem11.Checked = false;
 			menuItem10.Checked = true;
 			bmpSource = imageList1;
-			_activated.Dispose();
-			_activated = Graphics.FromImage(barea);
+			areaGraphics.Dispose();
+			areaGraphics = Graphics.FromImage(barea);
 			// The redraw paints only frozen cells, so the falling piece is drawn again on top in
 			// the new style.
 			OnLinesRelease(new int[0]);
-			DrawImages(_activated, tb.PiecePoints, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+			DrawImages(areaGraphics, tb.PiecePoints, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 			paint_area.Refresh();
 		}
 
@@ -594,10 +594,10 @@ namespace PocketTetris {
 			menuItem10.Checked = false;
 			menuItem11.Checked = true;
 			bmpSource = imageList2;
-			_activated.Dispose();
-			_activated = Graphics.FromImage(barea);
+			areaGraphics.Dispose();
+			areaGraphics = Graphics.FromImage(barea);
 			OnLinesRelease(new int[0]);
-			DrawImages(_activated, tb.PiecePoints, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+			DrawImages(areaGraphics, tb.PiecePoints, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 			paint_area.Refresh();
 		}
 
@@ -686,10 +686,10 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
-				_activated.Dispose();
-				_activated = Graphics.FromImage(barea);
+				areaGraphics.Dispose();
+				areaGraphics = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
-				DrawImages(_activated, p, null);
+				DrawImages(areaGraphics, p, null);
 
 				// The piece moves one column per cell the touch crossed since the last event. Each
 				// step is tried on its own, so a blocked step does not stop the rest.
@@ -708,7 +708,7 @@ namespace PocketTetris {
 				ant.Y = e.Y/cell_height;
 
 				p = tb.PiecePoints;
-				DrawImages(_activated, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+				DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 
 				paint_area.Image = barea;
 				paint_area.Refresh();
@@ -723,13 +723,13 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
-				_activated.Dispose();
-				_activated = Graphics.FromImage(barea);
+				areaGraphics.Dispose();
+				areaGraphics = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
-				DrawImages(_activated, p, null);
+				DrawImages(areaGraphics, p, null);
 				tb.Rotate();
 				p = tb.PiecePoints;
-				DrawImages(_activated, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+				DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 				paint_area.Image = barea;
 				paint_area.Refresh();
 			}
@@ -743,14 +743,14 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
-				_activated.Dispose();
-				_activated = Graphics.FromImage(barea);
+				areaGraphics.Dispose();
+				areaGraphics = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
-				DrawImages(_activated, p, null);
+				DrawImages(areaGraphics, p, null);
 				tb.Left();
 				SoundPPCLibray.SoundStorage.SoundPlayer.Play(SoundS["move"]);
 				p = tb.PiecePoints;
-				DrawImages(_activated, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+				DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 				paint_area.Image = barea;
 				paint_area.Refresh();
 			}
@@ -762,14 +762,14 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
-				_activated.Dispose();
-				_activated = Graphics.FromImage(barea);
+				areaGraphics.Dispose();
+				areaGraphics = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
-				DrawImages(_activated, p, null);
+				DrawImages(areaGraphics, p, null);
 				tb.Right();
 				SoundPPCLibray.SoundStorage.SoundPlayer.Play(SoundS["move"]);
 				p = tb.PiecePoints;
-				DrawImages(_activated, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+				DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 				paint_area.Image = barea;
 				paint_area.Refresh();
 			}
@@ -781,13 +781,13 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
-				_activated.Dispose();
-				_activated = Graphics.FromImage(barea);
+				areaGraphics.Dispose();
+				areaGraphics = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
-				DrawImages(_activated, p, null);
+				DrawImages(areaGraphics, p, null);
 				tb.GoDown();
 				p = tb.PiecePoints;
-				DrawImages(_activated, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+				DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 				paint_area.Image = barea;
 				paint_area.Refresh();
 
@@ -803,13 +803,13 @@ namespace PocketTetris {
 					paused = false;
 					timer1.Enabled = true;
 				}
-				_activated.Dispose();
-				_activated = Graphics.FromImage(barea);
+				areaGraphics.Dispose();
+				areaGraphics = Graphics.FromImage(barea);
 				Point[] p = tb.PiecePoints;
-				DrawImages(_activated, p, null);
+				DrawImages(areaGraphics, p, null);
 				tb.Rotate();
 				p = tb.PiecePoints;
-				DrawImages(_activated, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
+				DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
 				paint_area.Image = barea;
 				paint_area.Refresh();
 				SoundPPCLibray.SoundStorage.SoundPlayer.Play(SoundS["turning"]);
