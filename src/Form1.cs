@@ -457,8 +457,8 @@ namespace PocketTetris {
 			// The drop interval shrinks by 50 ms per level from 800 ms. Level 3 gives 700 ms.
 			// Level 16 reaches 50 ms, and from level 17 the result is 0 or less, so it is clamped
 			// to 50.
-			int new_lvl = 800 - (lvl-1)*50;
-			timer1.Interval = (new_lvl > 0)?new_lvl:50;
+			int new_interval = 800 - (lvl-1)*50;
+			timer1.Interval = (new_interval > 0)?new_interval:50;
 
 			l_Lines.Text = countLines + "";
 
