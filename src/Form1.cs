@@ -65,7 +65,7 @@ namespace PocketTetris {
 		/// </summary>
 		private static int[] score_for = new int[] {0, 10, 30, 60, 100};
 		private Bitmap stars;
-		private Point ant     = new Point(0,0);
+		private Point anchor  = new Point(0,0);
 		private bool marked;
 		private bool moving;
 
@@ -671,8 +671,8 @@ namespace PocketTetris {
 			// Touch positions are converted to cells. A drag or tap only starts when the touch
 			// lands on the falling piece.
 			if ((tb.HasLose == false) && ClickOnPiece(e.X/cell_width, e.Y/cell_height)) {
-				ant.X = e.X/cell_width;
-				ant.Y = e.Y/cell_height;
+				anchor.X = e.X/cell_width;
+				anchor.Y = e.Y/cell_height;
 				marked = true;
 			}
 		}
@@ -693,19 +693,19 @@ namespace PocketTetris {
 
 				// The piece moves one column per cell the touch crossed since the last event. Each
 				// step is tried on its own, so a blocked step does not stop the rest.
-				if ((e.X/cell_width) < ant.X) {
-					for (int i = 0; i < (ant.X - e.X/cell_width); i++) {
+				if ((e.X/cell_width) < anchor.X) {
+					for (int i = 0; i < (anchor.X - e.X/cell_width); i++) {
 						tb.Left();
 					}
-				} else if ((e.X/cell_width) > ant.X) {
-					for (int i = 0; i < (e.X/cell_width - ant.X); i++) {
+				} else if ((e.X/cell_width) > anchor.X) {
+					for (int i = 0; i < (e.X/cell_width - anchor.X); i++) {
 						tb.Right();
 					}
 				}
 				// The anchor follows the touch even if the board refused a move. The next move is
 				// measured from here.
-				ant.X = e.X/cell_width;
-				ant.Y = e.Y/cell_height;
+				anchor.X = e.X/cell_width;
+				anchor.Y = e.Y/cell_height;
 
 				p = tb.PiecePoints;
 				DrawImages(areaGraphics, p, bmpSource.Images[(int)pieceIndex[tb.CurrentPiece]]);
