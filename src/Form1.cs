@@ -465,10 +465,10 @@ namespace PocketTetris {
 			// Fill ratio of the efficiency bar: lines per clear divided by 4. A full bar means
 			// every clear took 4 lines. For example, 6 lines over 3 clears gives 6/(3*4) = 0.5.
 			// Before any clear the bar stays empty.
-			float stars_width = (count_swepts < 0)?0:countLines/((count_swepts+1)*4.0F);
+			float stars_ratio = (count_swepts < 0)?0:countLines/((count_swepts+1)*4.0F);
 			gr = Graphics.FromImage(pictureBox2.Image);
 			gr.Clear(Color.Black);
-			Rectangle rect = new Rectangle(0,0, (int)(stars.Width*stars_width), stars.Height);
+			Rectangle rect = new Rectangle(0,0, (int)(stars.Width*stars_ratio), stars.Height);
 			gr.DrawImage(stars, rect, rect, GraphicsUnit.Pixel);
 			pictureBox2.Refresh();
 			gr.Dispose();
